@@ -1,0 +1,22 @@
+using System.Globalization;
+using System.Windows.Controls;
+
+namespace IXSALIA.Industrial.Timemaster.DataExport
+{
+    public class PortExpression : ValidationRule
+    {
+        public override ValidationResult Validate(object value, CultureInfo cultureInfo)
+        {
+            int expression = 0;
+            // Accepts only a whole number above zero and below int.MaxValue; "abc", "0" or "-1"
+            // fail and show where to find the port.
+            if (int.TryParse(value.ToString(), out expression) && (expression > 0) && (expression < int.MaxValue))
+            {
+                return new ValidationResult(true, null);
+            }
+            string error = "Bitte Port angeben" + "\r\n" +
+                           "Die erforderliche Portnummer von dem SQL-Server finden Sie in dem SystemManager unter Informationen/Datenbank";
+            return new ValidationResult(false, error);
+        }
+    }
+}

@@ -253,7 +253,7 @@ namespace IXSALIA.Industrial.Timemaster.DataExport
             catch (Exception ex)
             {
                 Logger.AddExceptionToLog(ex);
-                MessageDialog.ShowMessageDialog("Es ist ein Fehler aufgetreten", MessageDialogButtons.OK);
+                MessageDialog.ShowMessageDialog("Es ist ein Fehler aufgetreten", MessageDialog.ModeOk);
                 if (this.sqlConnection != null)
                 {
                     this.sqlConnection.Close();
@@ -279,7 +279,7 @@ namespace IXSALIA.Industrial.Timemaster.DataExport
             catch (Exception ex)
             {
                 Logger.AddExceptionToLog(ex);
-                MessageDialog.ShowMessageDialog(ex.Message, MessageDialogButtons.OK);
+                MessageDialog.ShowMessageDialog(ex.Message, MessageDialog.ModeOk);
                 sqlConnection.Close();
                 return;
             }
@@ -357,7 +357,7 @@ namespace IXSALIA.Industrial.Timemaster.DataExport
                 // With no rows, AssignedIds stays unset on the returned object.
                 this.TerminalList.Clear();
                 this.ChosenTerminalList.Clear();
-                MessageDialog.ShowMessageDialog("Keine Terminals freigegeben", MessageDialogButtons.OK);
+                MessageDialog.ShowMessageDialog("Keine Terminals freigegeben", MessageDialog.ModeOk);
             }
             try
             {
@@ -406,14 +406,14 @@ namespace IXSALIA.Industrial.Timemaster.DataExport
                     // existing files stay on the stick next to the new export.
                     if (FilesAreExistingInSyncFolderOnUSBStick(drive, true))    // Gibt es noch nicht verarbeitete Dateien zum Löschen auf dem USB-Stick, dann frage ob diese gelöscht werden sollen.
                     {
-                        if (MessageDialog.ShowMessageDialog("Es existieren Dateien auf dem USB-Stick, die dazu führen würden, dass Dateien auf dem Terminal gelöscht werden! Sollen diese auf dem USB-Stick gelöscht werden? ", MessageDialogButtons.YesNo))
+                        if (MessageDialog.ShowMessageDialog("Es existieren Dateien auf dem USB-Stick, die dazu führen würden, dass Dateien auf dem Terminal gelöscht werden! Sollen diese auf dem USB-Stick gelöscht werden? ", MessageDialog.ModeYesNo))
                         {
                             DeleteSpecialFolderOnStick(drive, true);    // Ordner REMOVE auf dem USB-Stick löschen.
                         }
                     }
                     if (FilesAreExistingInSyncFolderOnUSBStick(drive, false))    // Gibt es noch nicht verarbeitete Dateien zum Hinzufügen/Aktualisieren auf dem USB-Stick, dann frage ob diese gelöscht werden sollen.
                     {
-                        if (MessageDialog.ShowMessageDialog("Es existieren Dateien auf dem USB-Stick, die auf dem Terminal überschrieben werden würden! Sollen diese auf dem USB-Stick gelöscht werden? ", MessageDialogButtons.YesNo))
+                        if (MessageDialog.ShowMessageDialog("Es existieren Dateien auf dem USB-Stick, die auf dem Terminal überschrieben werden würden! Sollen diese auf dem USB-Stick gelöscht werden? ", MessageDialog.ModeYesNo))
                         {
                             DeleteSpecialFolderOnStick(drive, false);    // Ordner UPDATE auf dem USB-Stick löschen.
                         }
@@ -447,18 +447,18 @@ namespace IXSALIA.Industrial.Timemaster.DataExport
                     }
                     else
                     {
-                        MessageDialog.ShowMessageDialog("Es wurden keine Terminals ausgewählt!", MessageDialogButtons.OK);
+                        MessageDialog.ShowMessageDialog("Es wurden keine Terminals ausgewählt!", MessageDialog.ModeOk);
                     }
                 }
                 else
                 {
-                    MessageDialog.ShowMessageDialog("Es wurden keine Terminals ausgewählt!", MessageDialogButtons.OK);
+                    MessageDialog.ShowMessageDialog("Es wurden keine Terminals ausgewählt!", MessageDialog.ModeOk);
                 }
             }
             catch (Exception ex)
             {
                 Logger.AddExceptionToLog(ex);
-                MessageDialog.ShowMessageDialog(ex.Message, MessageDialogButtons.OK);
+                MessageDialog.ShowMessageDialog(ex.Message, MessageDialog.ModeOk);
             }
             finally
             {
@@ -500,7 +500,7 @@ namespace IXSALIA.Industrial.Timemaster.DataExport
             catch (Exception ex)
             {
                 Logger.AddExceptionToLog(ex);
-                MessageDialog.ShowMessageDialog(ex.Message, MessageDialogButtons.OK);
+                MessageDialog.ShowMessageDialog(ex.Message, MessageDialog.ModeOk);
             }
             this.Connected = true;
             this.IsNotBusy = true;
@@ -552,7 +552,7 @@ namespace IXSALIA.Industrial.Timemaster.DataExport
             }
             if (server == null || server == string.Empty)
             {
-                MessageDialog.ShowMessageDialog("Kein Server angegeben! Überprüfen Sie die Einstellungen", MessageDialogButtons.OK);
+                MessageDialog.ShowMessageDialog("Kein Server angegeben! Überprüfen Sie die Einstellungen", MessageDialog.ModeOk);
                 return string.Empty;
             }
 
@@ -566,7 +566,7 @@ namespace IXSALIA.Industrial.Timemaster.DataExport
             catch (Exception ex)
             {
                 Logger.AddExceptionToLog(ex);
-                MessageDialog.ShowMessageDialog("Fehlerhafte Eingabe des Ports!", MessageDialogButtons.OK);
+                MessageDialog.ShowMessageDialog("Fehlerhafte Eingabe des Ports!", MessageDialog.ModeOk);
             }
 
             // Example: server "dbhost", port "1433" and database "TM" give "Data Source=
@@ -590,7 +590,7 @@ namespace IXSALIA.Industrial.Timemaster.DataExport
         {
             if (this.SelectedDevice == null || this.SelectedDevice.RootDirectory.Name == null || this.SelectedDevice.RootDirectory.Name == string.Empty)
             {
-                MessageDialog.ShowMessageDialog("Bitte wählen sie vor dem Export oder Import ein Speichermedium aus", MessageDialogButtons.OK);
+                MessageDialog.ShowMessageDialog("Bitte wählen sie vor dem Export oder Import ein Speichermedium aus", MessageDialog.ModeOk);
                 return string.Empty;
             }
 
@@ -599,7 +599,7 @@ namespace IXSALIA.Industrial.Timemaster.DataExport
             // the window drop it and choose another drive.
             if (!Directory.Exists(drive))
             {
-                MessageDialog.ShowMessageDialog("Der USB-Stick wurde zu früh entfernt oder das Laufwerk ist nicht bereit.", MessageDialogButtons.OK);
+                MessageDialog.ShowMessageDialog("Der USB-Stick wurde zu früh entfernt oder das Laufwerk ist nicht bereit.", MessageDialog.ModeOk);
                 this.RefreshDriveList();
                 return string.Empty;
             }

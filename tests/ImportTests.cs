@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Reflection;
+using IXSALIA.Industrial.Timemaster.DataExport;
+using TMDatabasePCLib;
+using Xunit;
+
+namespace DataExport.Tests
+{
+    public class ImportTests
+    {
+        /// <summary>
+        /// DoImport itself shows WPF dialogs, so the file reading it runs is called on its own.
+        /// </summary>
+        [Fact]
+        public void ReadsTheBookingsThatATerminalWrote()
+        {
+            string file = Path.GetTempFileName();
+            DateTime bookingTime = new DateTime(2026, 12, 1, 7, 30, 0);
+            SynchronisationObjects written = new SynchronisationObjects
+            {
+                BookingsList = new List<TimeBooking> { new TimeBooking { TerminalID = 3, CardNumber = "4711", BookingTime = bookingTime, BookingType = 1 } }
+            };
+            using (FileStream fileStream = new FileStream(file, FileMode.Create))
+            using (Stream deflateStream = new DeflateStream(fileStream, CompressionMode.Compress))
+            using (BinaryWriter target = new BinaryWriter(deflateStream))
+            {
+                DeSerializeHelper<SynchronisationObjects>.SerializeSingleObject(target, written);
+            }
+
+            MethodInfo importBookingsFromFile = typeof(Import).GetMethod("ImportBookingsFromFile", BindingFlags.NonPublic | BindingFlags.Instance);
+            List<TimeBooking> read = (List<TimeBooking>)importBookingsFromFile.Invoke(new Import(Path.GetTempPath()), new object[] { file });
+            File.Delete(file);
+
+            TimeBooking booking = Assert.Single(read);
+            Assert.Equal(3, booking.TerminalID);
+            Assert.Equal("4711", booking.CardNumber);
+            Assert.Equal(bookingTime, booking.BookingTime);
+            Assert.Equal(1, booking.BookingType);
+        }
+    }
+}

@@ -8,7 +8,7 @@ namespace TMDatabasePCLib
         /// <summary>
         /// Schema of all tables that the program reads and writes.
         /// </summary>
-        public static string ServerSchemaName = "dbo";
+        public const string ServerSchemaName = "dbo";
 
         public DatabasePCConnection(string server, string port)
         {

@@ -162,7 +162,8 @@ namespace IXSALIA.Industrial.Timemaster.DataExport
         {
             // GetDrives returns new DriveInfo objects on every call. The old selection is
             // therefore matched by root path and swapped for the new instance, so that the
-            // Contains check further down can find it.
+            // Contains check further down can find it. The saved drive is taken only while the
+            // old selection has not been found among the listed drives.
             DriveInfo driveBeforeRefreshing = this.SelectedDevice;
 
             ObservableCollection<DriveInfo> NewDriveList = new ObservableCollection<DriveInfo>();
@@ -175,11 +176,11 @@ namespace IXSALIA.Industrial.Timemaster.DataExport
                 if (drive.DriveType == DriveType.Removable && drive.IsReady)
                 {
                     NewDriveList.Add(drive);
-                    if (driveBeforeRefreshing != null && drive.RootDirectory.FullName == driveBeforeRefreshing.RootDirectory.FullName)
+                    if (this.SelectedDevice != null && drive.RootDirectory.FullName == this.SelectedDevice.RootDirectory.FullName)
                     {
                         driveBeforeRefreshing = drive;
                     }
-                    else if (drive.RootDirectory.FullName == this.Setting.DriveName)
+                    else if (drive.RootDirectory.FullName == this.Setting.DriveName && !NewDriveList.Contains(driveBeforeRefreshing))
                     {
                         driveBeforeRefreshing = drive;
                     }

@@ -81,7 +81,7 @@ namespace IXSALIA.Industrial.Timemaster.DataExport
         private List<TimeBooking> ImportBookingsFromFile(string filename)
         {
             // Each file holds one deflate-compressed, serialized SynchronisationObjects.
-            using (FileStream openFileStream = new FileStream(filename, FileMode.Open))
+            using (FileStream openFileStream = new FileStream(filename, FileMode.Open, FileAccess.Read))
             using (Stream deflateStream = new DeflateStream(openFileStream, CompressionMode.Decompress))
             using (BinaryReader source = new BinaryReader(deflateStream))
             {

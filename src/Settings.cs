@@ -125,12 +125,12 @@ namespace IXSALIA.Industrial.Timemaster.DataExport {
                         // so FilePath comes from the file's own FilePath element rather than from
                         // the filePath argument.
                         XmlSerializer serializer = new XmlSerializer(typeof(Settings));
-                        fs = new FileStream(filePath, FileMode.Open);
+                        fs = new FileStream(filePath, FileMode.Open, FileAccess.Read);
                         return (Settings)serializer.Deserialize(fs);
-                    } catch {
+                    } catch (Exception ex) {
                         // A file that cannot be parsed falls back to defaults bound to the same
-                        // path without logging, so a later WriteToXML overwrites the unreadable
-                        // file.
+                        // path, so a later WriteToXML overwrites the unreadable file.
+                        Logger.AddExceptionToLog(ex);
                         return new Settings(filePath);
                     } finally {
                         if (fs != null) {

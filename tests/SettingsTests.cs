@@ -45,6 +45,19 @@ namespace DataExport.Tests
         }
 
         [Fact]
+        public void SettingsFileThatMayOnlyBeReadIsRead()
+        {
+            Settings settings = new Settings(filePath);
+            settings.Server = "dbhost";
+            Assert.True(settings.WriteToXML());
+
+            using (new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                Assert.Equal("dbhost", Settings.ReadFromXML(filePath).Server);
+            }
+        }
+
+        [Fact]
         public void UnreadableFileGivesDefaultsThatReplaceIt()
         {
             Directory.CreateDirectory(folder);

@@ -322,7 +322,7 @@ namespace IXSALIA.Industrial.Timemaster.DataExport
 
             try
             {
-                while ((dbReader.Read()))
+                while (dbReader.Read())
                 {
                     // A NULL in TerminalID, uniqueDeviceID or TerminalEnableString makes its cast
                     // throw. The finally below still closes the reader, and Connect shows the
@@ -330,11 +330,11 @@ namespace IXSALIA.Industrial.Timemaster.DataExport
                     int terminalId = (int)dbReader["TerminalID"];
                     int uniqueDeviceId = (int)dbReader["uniqueDeviceID"];
                     string terminalEnableString = (string)dbReader["TerminalEnableString"];
-                    DeviceTerminalIDItem tempItem = new DeviceTerminalIDItem();
-                    tempItem.TerminalEnableString = terminalEnableString;
-                    tempItem.TerminalID = terminalId;
-                    tempItem.UniqueDeviceId = uniqueDeviceId.ToString();
-                    terminalList.Add(tempItem);
+                    DeviceTerminalIDItem terminalItem = new DeviceTerminalIDItem();
+                    terminalItem.TerminalEnableString = terminalEnableString;
+                    terminalItem.TerminalID = terminalId;
+                    terminalItem.UniqueDeviceId = uniqueDeviceId.ToString();
+                    terminalList.Add(terminalItem);
                 }
             }
             finally
@@ -346,7 +346,7 @@ namespace IXSALIA.Industrial.Timemaster.DataExport
             {
                 // Sorts by TerminalID in ascending order, so the list reads e.g. 3, 7, 12 whatever
                 // order the rows came in.
-                terminalList.Sort(delegate(DeviceTerminalIDItem dtii1, DeviceTerminalIDItem dtii2) { return dtii1.TerminalID.CompareTo(dtii2.TerminalID); });
+                terminalList.Sort(delegate(DeviceTerminalIDItem firstItem, DeviceTerminalIDItem secondItem) { return firstItem.TerminalID.CompareTo(secondItem.TerminalID); });
                 deviceTerminalIDClass.AssignedIds = terminalList.ToArray();
                 this.TerminalList = terminalList;
                 // The choice is reset in both branches, so no chosen item refers to an entry from
@@ -367,7 +367,7 @@ namespace IXSALIA.Industrial.Timemaster.DataExport
                 deviceTerminalIDClass.CustomerID = this.GetCustomerIDFromDatabase();
                 this.Setting.WriteToXML();
             }
-            catch (System.Exception ex)
+            catch (Exception ex)
             {
 
                 Logger.AddExceptionToLog(ex);
@@ -442,9 +442,9 @@ namespace IXSALIA.Industrial.Timemaster.DataExport
                         // Dispatcher so it can report back on the UI thread.
                         this.Connected = false;
                         this.IsNotBusy = false;
-                        ExportCommand backgroundWorker = new ExportCommand(this, this.Dispatcher,
+                        ExportCommand exportCommand = new ExportCommand(this, this.Dispatcher,
                             new Export(deviceTerminalIDClass, drive), Setting.Server, Setting.ServerPort);
-                        backgroundWorker.Execute(null);
+                        exportCommand.Execute(null);
                     }
                     else
                     {

@@ -85,8 +85,7 @@ namespace IXSALIA.Industrial.Timemaster.DataExport
             using (Stream deflateStream = new DeflateStream(openFileStream, CompressionMode.Decompress))
             using (BinaryReader source = new BinaryReader(deflateStream))
             {
-                SynchronisationObjects deserializeSingleObject = DeSerializeHelper<SynchronisationObjects>.DeserializeSingleObject(source);
-                return deserializeSingleObject.BookingsList;
+                return DeSerializeHelper<SynchronisationObjects>.DeserializeSingleObject(source).BookingsList;
             }
         }
     }

@@ -7,10 +7,10 @@ namespace IXSALIA.Industrial.Timemaster.DataExport
     {
         public override ValidationResult Validate(object value, CultureInfo cultureInfo)
         {
-            int expression = 0;
+            int port = 0;
             // Accepts only a whole number from 1 to 65535; "abc", "0", "-1" or "65536" fail and
             // show where to find the port.
-            if (int.TryParse(value.ToString(), out expression) && (expression > 0) && (expression <= 65535))
+            if (int.TryParse(value.ToString(), out port) && (port > 0) && (port <= 65535))
             {
                 return new ValidationResult(true, null);
             }
